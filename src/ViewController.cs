@@ -99,11 +99,19 @@ namespace MsgViewer
 			}
 				
 			downFlag = false;
+			try {
+				// The root node "Desktop" / "DesktopRoot" anchors all added items. DeleteNodes and
+				// GetSelectedItems recognise the root by the FullName "DesktopRoot".
+				nodeTree = new Node ("Desktop", "DesktopRoot", "", 0, 0);
+			}
+			catch (Exception e) {
+				string msgE = string.Format("{0} exception caught", e);
+				Log.WriteErrorLog (" " + msgE + " in VC.VDL03");
+			}
+
 			try{
 
 
-				// nodeTree is created in ViewDidLoad, so this data source may receive a null root
-				// if this method runs first.
 				treeDataSourceObj = new TreeDataSource (nodeTree);
 				TreeOutlineView.DataSource = treeDataSourceObj;
 				TreeOutlineView.Delegate = new TreeDelegate (treeDataSourceObj);
@@ -157,16 +165,6 @@ namespace MsgViewer
 			catch (Exception e) {
 				string msgE = string.Format("{0} exception caught", e);
 				Log.WriteErrorLog (" " + msgE + " in VC.VDL02");
-			}
-
-			try {
-				// The root node "Desktop" / "DesktopRoot" anchors all added items. DeleteNodes and
-				// GetSelectedItems recognise the root by the FullName "DesktopRoot".
-				nodeTree = new Node ("Desktop", "DesktopRoot", "", 0, 0);
-			}
-			catch (Exception e) {
-				string msgE = string.Format("{0} exception caught", e);
-				Log.WriteErrorLog (" " + msgE + " in VC.VDL03");
 			}
 
 			nodeTree.Parent = null;
