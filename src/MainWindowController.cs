@@ -31,5 +31,11 @@ namespace MsgViewer
 		{
 			Content.RemoveItem (sender);
 		}
+
+		[Action ("Save:")]
+		void Save (NSObject sender)
+		{
+			ContentViewController.PresentViewControllerAsSheet ((NSViewController)Storyboard.InstantiateControllerWithIdentifier ("SaveDlg"));
+		}
 	}
 }

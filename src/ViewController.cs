@@ -1510,9 +1510,9 @@ namespace MsgViewer
 						int itemFlagType = int.Parse (item.Substring(0,1));
 						String filePata = item.Remove (0, 1);
 
-						// A single file keeps a step of 1. UpdateProgressBar multiplies the step
-						// by iFileCount, so one file fills the bar to 1 out of 100.
-						ProgressValue = 1;
+						// A single file takes the whole bar in one step. UpdateProgressBar
+						// multiplies the step by iFileCount, so one file fills the bar to 100.
+						ProgressValue = 100;
 						iTotAttCount = 0;
 						iFileCountForDispaly++;
 
@@ -2273,14 +2273,13 @@ namespace MsgViewer
 				DateTime end = Constants.Check8EDate;
 				DateTime mailTime = mailDate;
 
-				// The time of day is dropped. The start day is included and the end day is
-				// excluded. For example, with the range 1–10 March, mail dated 10 March is
-				// rejected.
+				// The time of day is dropped. Both the start day and the end day are included.
+				// For example, with the range 1–10 March, mail dated 10 March is kept.
 				DateTime startDate = new DateTime (start.Year, start.Month, start.Day);
 				DateTime mailDate1 = new DateTime (mailTime.Year, mailTime.Month, mailTime.Day);
 				if (DateTime.Compare (mailDate1, startDate) >= 0) {
 					DateTime endDate = new DateTime (end.Year, end.Month, end.Day);
-					if (DateTime.Compare (mailDate1, endDate) < 0) {
+					if (DateTime.Compare (mailDate1, endDate) <= 0) {
 						return true;
 					}
 					return false;
