@@ -15,19 +15,19 @@ namespace AppKit
 	// queue knows when workers run.
 	class MainQueue : SynchronizationContext
 	{
-		internal static MainQueue Current;
+		internal static MainQueue Instance;
 		readonly Queue<Action> queue = new Queue<Action> ();
 		int operations;
 
 		internal static void Post (Action action)
 		{
-			if (Current == null) {
+			if (Instance == null) {
 				action ();
 				return;
 			}
-			lock (Current.queue) {
-				Current.queue.Enqueue (action);
-				Monitor.PulseAll (Current.queue);
+			lock (Instance.queue) {
+				Instance.queue.Enqueue (action);
+				Monitor.PulseAll (Instance.queue);
 			}
 		}
 
@@ -214,7 +214,7 @@ namespace AppKit
 		{
 			var queue = new MainQueue ();
 			SynchronizationContext.SetSynchronizationContext (queue);
-			MainQueue.Current = queue;
+			MainQueue.Instance = queue;
 			var storyboard = new NSStoryboard (Path.Combine (AppContext.BaseDirectory, "Main.storyboard"));
 			windowController = (NSWindowController)storyboard.InstantiateInitialController ();
 			windowController.ContentViewController.ViewDidLoad ();
@@ -243,8 +243,10 @@ namespace AppKit
 			string rest = words.Length > 1 ? words [1].Trim () : "";
 			int row = -1;
 			string[] last = rest.Split (' ');
-			if (words [0] != "type" && last.Length > 1 && int.TryParse (last [last.Length - 1], out row))
+			if (words [0] != "type" && last.Length > 1 && int.TryParse (last [last.Length - 1], out int number)) {
+				row = number;
 				rest = string.Join (" ", last.Take (last.Length - 1));
+			}
 			switch (words [0]) {
 			case "click":
 				NSObject control = Find (rest);
