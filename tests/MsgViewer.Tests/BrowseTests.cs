@@ -1,11 +1,14 @@
+using System;
 using System.IO;
 using Xunit;
 
 namespace MsgViewer.Tests
 {
-	public class BrowseTests
+	public class BrowseTests : IDisposable
 	{
 		readonly Session s = new Session ();
+
+		public void Dispose () => Directory.Delete (s.Home, true);
 
 		[Fact]
 		public void StartsAsTheTrialWithItsLogFolderAndAppearance ()

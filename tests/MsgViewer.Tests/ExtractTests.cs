@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -5,9 +6,11 @@ using Xunit;
 
 namespace MsgViewer.Tests
 {
-	public class ExtractTests
+	public class ExtractTests : IDisposable
 	{
 		readonly Session s = new Session ();
+
+		public void Dispose () => Directory.Delete (s.Home, true);
 
 		string Out => Directory.GetDirectories (s.Folder ("out")).Single ();
 
