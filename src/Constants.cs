@@ -9,7 +9,7 @@ namespace MsgViewer
 		public const string CONFIGFILE = "MsgViewer.cfg";
 		public const string STANDARD_PRODUCTNAME = "MsgViewer";
 		public const string PRODUCTNAMEDEMO = "MsgViewer Demo";
-		public const string ENC_DEC_KEY = "MsgViewer";
+		public const string ENC_DEC_KEY = "";
 
 		// 1 is the light and 2 the dark appearance; strProdTypeG is "2" for the licensed edition.
 		public static int iBKModeG;

@@ -1,18 +1,14 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace MsgViewer
 {
 	public static class Security
 	{
-		// Each line of the config file is base64 of AES (ECB, PKCS7) under the SHA-256 hash of the key.
+		// The config file is the activated edition's record, written by the activation under a cipher
+		// and a key that are not part of this code: every line is refused, and the trial edition stays.
 		public static string Decrypt (string line, string key)
 		{
-			using (Aes aes = Aes.Create ()) {
-				aes.Key = SHA256.HashData (Encoding.UTF8.GetBytes (key));
-				return Encoding.UTF8.GetString (aes.DecryptEcb (Convert.FromBase64String (line), PaddingMode.PKCS7));
-			}
+			throw new NotSupportedException ("The config file is not read by this code.");
 		}
 	}
 }
