@@ -2328,7 +2328,7 @@ namespace MsgViewer
 				if (FromListF.Count == 0) {
 					ret = false;
 				}
-				if (FromListF.Find(x => x.Contains(strName)) == null) {
+				if (FromListF.Find(x => x == strName) == null) {
 						ret = false;
 				}
 				return ret;
@@ -2347,7 +2347,7 @@ namespace MsgViewer
 				if (ToListF.Count == 0) {
 					ret = false;
 				}
-				if (ToListF.Find(x => x.Contains(strName)) == null) {
+				if (ToListF.Find(x => x == strName) == null) {
 					ret = false;
 				}
 				return ret;
@@ -2366,7 +2366,7 @@ namespace MsgViewer
 				if (CcListF.Count == 0) {
 					ret = false;
 				}
-				if (CcListF.Find(x => x.Contains(strName)) == null) {
+				if (CcListF.Find(x => x == strName) == null) {
 					ret = false;
 				}
 				return ret;
@@ -2385,7 +2385,7 @@ namespace MsgViewer
 				if (BccListF.Count == 0) {
 					ret = false;
 				}
-				if (BccListF.Find(x => x.Contains(strName)) == null) {
+				if (BccListF.Find(x => x == strName) == null) {
 					ret = false;
 				}
 				return ret;

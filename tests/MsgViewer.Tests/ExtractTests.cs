@@ -64,12 +64,15 @@ namespace MsgViewer.Tests
 			string mail = s.Folder ("mail");
 			Session.Eml (mail, "a.eml", "ann@x.org", "bob@x.org");
 			Session.Eml (mail, "b.eml", "ann@x.org", "bob@x.org, Bob <bob@x.org>");
+			// An address that lies inside one already written is still its own address.
+			Session.Eml (mail, "d.eml", "ann@x.org", "joann@x.org, ann@x.org");
 			Session.Eml (Path.Combine (mail, "sub"), "c.eml", "ann@x.org", "bob@x.org");
 			string output = Extract (mail);
 			Assert.Equal ("ann@x.org", Session.Addresses (Path.Combine (Out, "mail", "From.csv")));
-			Assert.Equal ("bob@x.org", Session.Addresses (Path.Combine (Out, "mail", "To.csv")));
+			Assert.Equal ("ann@x.org bob@x.org joann@x.org", string.Join (" ",
+				Session.Addresses (Path.Combine (Out, "mail", "To.csv")).Split (' ').OrderBy (x => x)));
 			Assert.Equal ("ann@x.org", Session.Addresses (Path.Combine (Out, "mail", "sub", "From.csv")));
-			Assert.Contains ("0: " + mail + " | 2 | 1 | Complete\n", output);
+			Assert.Contains ("0: " + mail + " | 3 | 2 | Complete\n", output);
 		}
 
 		[Fact]
