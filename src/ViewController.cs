@@ -17,6 +17,7 @@ namespace MsgViewer
 		protected Node nodeTree;
 		private TreeDataSource treeDataSourceObj;
 		private TableDataSource tableDataSourceObj;
+		private BackgroundWorker displayWorker;
 		private int AddFolderFlag;
 		private bool downFlag;
 		private NSWindow window;
@@ -760,12 +761,16 @@ namespace MsgViewer
 
 
 				// A file click replaces the table with that single message, and the footer then
-				// shows "Items: 1".
-				tableDataSourceObj.TableList.Clear ();
-				tableDataSourceObj.TableList.Add(new Table(strHasAtt,
-					msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi));
+				// shows "Items: 1". The row is added on the main thread, and only while this is
+				// still the tree item that was clicked last.
+				Table row = new Table(strHasAtt,
+					msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi);
 
 				BeginInvokeOnMainThread (delegate {
+					if (sender != displayWorker)
+						return;
+					tableDataSourceObj.TableList.Clear ();
+					tableDataSourceObj.TableList.Add(row);
 					ShowFooterStatus();
 				});
 				BeginInvokeOnMainThread (delegate {
@@ -783,9 +788,9 @@ namespace MsgViewer
 				string msgE = string.Format("{0} exception caught", xx);
 				Log.WriteErrorLog (" " + msgE + " in VC.DFIT02");
 
-				// This line runs on the worker thread, unlike the other UI updates here, which are
-				// queued to the main thread.
-				FooterLabelText.StringValue = " ";
+				BeginInvokeOnMainThread(delegate {
+					FooterLabelText.StringValue = " ";
+				});
 			}
 		}
 
@@ -837,28 +842,38 @@ namespace MsgViewer
 				MailMessage msg = null;
 				MapiMessage msgMapi = null;
 
-				// Rows are added one message at a time, and a refresh is queued after each, so the
-				// table fills in progressively.
+				// Rows are added one message at a time on the main thread, each with a refresh, so
+				// the table fills in progressively; only while this is still the tree item that was
+				// clicked last. A message that fails to load is logged and left out.
 				foreach (String file in Directory.EnumerateFiles (path, "*.eml")) {
-					double strFileLengthInt = new FileInfo(file).Length/1024;
+					try {
+						double strFileLengthInt = new FileInfo(file).Length/1024;
 
-					msg = MailMessage.Load (file);
-					msgMapi = MapiMessage.FromMailMessage (msg, MapiConversionOptions.UnicodeFormat);
-					strHasAtt = "false";
-					if (msgMapi.Attachments.Count > 0) {
-						strHasAtt = "true";
+						msg = MailMessage.Load (file);
+						msgMapi = MapiMessage.FromMailMessage (msg, MapiConversionOptions.UnicodeFormat);
+						strHasAtt = "false";
+						if (msgMapi.Attachments.Count > 0) {
+							strHasAtt = "true";
+						}
+
+						Table row = new Table(strHasAtt,
+							msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi);
+
+						BeginInvokeOnMainThread (delegate {
+							if (sender == displayWorker)
+								tableDataSourceObj.TableList.Add(row);
+							RefreshTable();
+						});
 					}
-
-					tableDataSourceObj.TableList.Add(new Table(strHasAtt,
-						msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi));
-
-					BeginInvokeOnMainThread (delegate {
-						RefreshTable();
-					});
+					catch (Exception xx) {
+						string msgE = string.Format("{0} exception caught", xx);
+						Log.WriteErrorLog (" " + msgE + " in VC.DFFIT03");
+					}
 				}
 
 				BeginInvokeOnMainThread (delegate {
-					ShowLastLineInTable();
+					if (sender == displayWorker)
+						ShowLastLineInTable();
 				});
 
 				BeginInvokeOnMainThread(delegate {
@@ -994,6 +1009,7 @@ namespace MsgViewer
 				// Row 0 is the "Desktop" root, and -1 means no row was clicked. Both clear the
 				// table instead of loading anything.
 				if (row <= 0) {
+					displayWorker = null;
 					FooterLabelText.StringValue = "Items: 0";
 					tableDataSourceObj.TableList.Clear ();
 					ResetMailDetails ();
@@ -1028,10 +1044,12 @@ namespace MsgViewer
 				if (obj.itemFlag == 2) {
 					BackgroundWorker bw = new BackgroundWorker ();
 					bw.DoWork += DisplayFileInTable;
+					displayWorker = bw;
 					bw.RunWorkerAsync (obj.Name);
 				} else if (obj.itemFlag == 1) {
 					BackgroundWorker bw = new BackgroundWorker ();
 					bw.DoWork += DisplayFolderFileInTable;
+					displayWorker = bw;
 					bw.RunWorkerAsync (obj.FullName);
 				}
 
@@ -1136,6 +1154,7 @@ namespace MsgViewer
 									// details and the footer are cleared so they do not show a
 									// removed item.
 									if (node.Name == curSelectedRowName) {
+										displayWorker = null;
 										tableDataSourceObj.TableList.Clear ();
 
 										ResetMailDetails ();

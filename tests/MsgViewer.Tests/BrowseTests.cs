@@ -117,6 +117,19 @@ namespace MsgViewer.Tests
 		}
 
 		[Fact]
+		public void ListsOnlyTheItemClickedLastLeavingOutMessagesThatFailToLoad ()
+		{
+			string one = s.Folder ("one"), two = s.Folder ("two");
+			for (int i = 0; i < 100; i++)
+				Session.Eml (one, i + ".eml", "one@x.org", "b@x.org");
+			Session.Eml (two, "a.eml", "two@x.org", "b@x.org");
+			File.WriteAllText (Path.Combine (two, "broken.eml"), "");
+			string output = s.Run ("click Add Folder", one + ";" + two, "wait",
+				"click TreeOutlineView 1", "click TreeOutlineView 2", "wait", "show RPaneTable", "show FooterLabelText");
+			Assert.EndsWith ("RPaneTable:\n0: false | two@x.org | b@x.org | Hello | 03/10/2025 10:00:00 | 0\nFooterLabelText: Items: 1\n", output);
+		}
+
+		[Fact]
 		public void ClosingTheWindowEndsTheProcess ()
 		{
 			string output = s.Run ("show window", "close", "show window");
