@@ -602,14 +602,14 @@ namespace MsgViewer
 				AddSubDir (strPath, obj, rootFolder);
 
 
-				// nodeTree is changed on the worker thread, while RefreshTree is queued to the
-				// main thread.
-				nodeTree.NodeList.Add (obj);
+				// nodeTree is changed on the main thread, with RefreshTree, since the tree reads it
+				// there.
 				BeginInvokeOnMainThread(delegate {
+					nodeTree.NodeList.Add (obj);
 					RefreshTree ();
 				});
-				AddFolderFlag = 0;
 			}
+			AddFolderFlag = 0;
 			BeginInvokeOnMainThread(delegate {
 				HideProgressBar ();
 			});
@@ -1349,9 +1349,10 @@ namespace MsgViewer
 
 			try {
 				DateTime oDate = DateTime.Now;
-				string[] dd = oDate.GetDateTimeFormats ();
+				string[] dd = oDate.GetDateTimeFormats (System.Globalization.CultureInfo.InvariantCulture);
 				// This appends a subfolder named after one entry of the current time's format
-				// list. The folder name therefore depends on the current culture's formats.
+				// list, that of the invariant culture (for example "2026-12-14 10:21 AM"), so the
+				// name does not change with the user's culture.
 				Constants.savingDestPath = Constants.savingDestPath + "/" + dd[15];
 				Directory.CreateDirectory(Constants.savingDestPath);
 			}
