@@ -789,7 +789,7 @@ namespace MsgViewer
 				Log.WriteErrorLog (" " + msgE + " in VC.DFIT02");
 
 				BeginInvokeOnMainThread(delegate {
-					FooterLabelText.StringValue = " ";
+					ResetFooterStatus ();
 				});
 			}
 		}
