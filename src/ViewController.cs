@@ -789,7 +789,8 @@ namespace MsgViewer
 				Log.WriteErrorLog (" " + msgE + " in VC.DFIT02");
 
 				BeginInvokeOnMainThread(delegate {
-					ResetFooterStatus ();
+					if (sender == displayWorker)
+						ResetFooterStatus ();
 				});
 			}
 		}
