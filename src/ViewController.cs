@@ -20,7 +20,6 @@ namespace MsgViewer
 		private BackgroundWorker displayWorker;
 		private int AddFolderFlag;
 		private bool downFlag;
-		private NSWindow window;
 		private NSUrl[] nSArrays;
 		private int removeFlag;
 		private int curSelectedRow;
@@ -33,7 +32,6 @@ namespace MsgViewer
 		private string strProductType;
 		private int iTotAttCount;
 		private int iTotAttCountGlobal;
-		private int iTotAttCountPerFolder;
 		private Tab22TableDataSource Tab22DataSourceObj;
 		private int iFileCount;
 		private int iFileCountForDispaly;
@@ -573,7 +571,6 @@ namespace MsgViewer
                 string rootFolder = "";
                 int ind = strRoot.Length;
                 int indR = strRoot.LastIndexOf("/");
-                ind = strRoot.Length;
                 // A trailing "/" is removed before taking the last path segment. For example,
                 // "/Users/me/Mail/" gives rootFolder "Mail".
                 if (indR == (ind - 1))
@@ -584,7 +581,6 @@ namespace MsgViewer
                 if (indR != -1)
                 {
                     rootFolder = strRoot.Substring(indR + 1);
-                    string path1 = strRoot.Substring(0, indR);
                 }
                 inputList.Add (strPath);
 				int msgCount = getMsgFileCountInDir (strPath);
@@ -966,7 +962,7 @@ namespace MsgViewer
 				    }
 
 
-				((NSControl)Tab1Att).StringValue = " ";
+				Tab1Att.StringValue = " ";
 				string strAtt = string.Empty;
 				try {
 					foreach (MapiAttachment item in tableDataSourceObj.TableList [row].EightColumn.Attachments) {
@@ -1372,7 +1368,7 @@ namespace MsgViewer
 				Log.WriteErrorLog (" " + msgE + " in VC.FSD05");
 			}
 			BackgroundWorker bw = new BackgroundWorker ();
-			bw.DoWork += new DoWorkEventHandler(bkThreadSavingPst);
+			bw.DoWork += bkThreadSavingPst;
 			bw.RunWorkerAsync();
 
 		}
@@ -1567,7 +1563,6 @@ namespace MsgViewer
 
 						if (itemFlagType == 1) {
 							iTotAttCount = 0;
-							iTotAttCountPerFolder = 0;
 							try {
 								// This is the progress step per file: 100 divided by the folder's
 								// .eml count. With 40 files the step is 2.5, and after 10 files
@@ -1740,7 +1735,6 @@ namespace MsgViewer
 														bPrintFlag = true;
 													}
 
-													MailAddressCollection tempList1 = new MailAddressCollection (); 
 													foreach (MailAddress t1 in msg.To) {
 														if (FindFileInToFList (t1.Address) == false) {
 															writeEmailAddr(destPath, "To.csv", t1);
@@ -1752,7 +1746,6 @@ namespace MsgViewer
 														}
 													}
 
-													MailAddressCollection tempList2 = new MailAddressCollection (); 
 													foreach (MailAddress t2 in msg.CC) {
 														if (FindFileInCcFList (t2.Address) == false) {
 															writeEmailAddr (destPath, "Cc.csv", t2);
@@ -1764,7 +1757,6 @@ namespace MsgViewer
 														}
 													}
 
-													MailAddressCollection tempList3 = new MailAddressCollection (); 
 													foreach (MailAddress t3 in msg.Bcc) {
 														if (FindFileInBccFList (t3.Address) == false) {
 															writeEmailAddr (destPath, "Bcc.csv", t3);
@@ -1809,8 +1801,7 @@ namespace MsgViewer
 														if (Constants.Check21 == 1) {
 															int toFlag = 0;
 
-															MailAddressCollection tempList = new MailAddressCollection (); 
-															tempList = msg.To;
+															MailAddressCollection tempList = msg.To;
 															// The outer loop runs over filter terms and the
 															// inner loop over recipients. A recipient matching
 															// several terms is still written once, because of
@@ -1844,7 +1835,6 @@ namespace MsgViewer
 																bFlag = false;
 															}
 														} else {
-															MailAddressCollection tempList = new MailAddressCollection (); 
 															foreach (MailAddress t in msg.To) {
 																if (FindFileInToFList (t.Address) == false) {
 																	writeEmailAddr(destPath, "To.csv", t);
@@ -1862,8 +1852,7 @@ namespace MsgViewer
 														if (Constants.Check31 == 1) {
 															int ccFlag = 0;
 
-															MailAddressCollection tempList = new MailAddressCollection (); 
-															tempList = msg.CC;
+															MailAddressCollection tempList = msg.CC;
 															foreach (String s in Constants.CcList) {
 
 																foreach (MailAddress t in tempList) {
@@ -1889,7 +1878,6 @@ namespace MsgViewer
 																bFlag = false;
 															}
 														} else {
-															MailAddressCollection tempList = new MailAddressCollection (); 
 															foreach (MailAddress t in msg.CC) {
 																if (FindFileInCcFList (t.Address) == false) {
 																	writeEmailAddr (destPath, "Cc.csv", t);
@@ -1907,8 +1895,7 @@ namespace MsgViewer
 														if (Constants.Check41 == 1) {
 															int bccFlag = 0;
 
-															MailAddressCollection tempList = new MailAddressCollection (); 
-															tempList = msg.Bcc;
+															MailAddressCollection tempList = msg.Bcc;
 															foreach (String s in Constants.BccList) {
 
 
@@ -1936,7 +1923,6 @@ namespace MsgViewer
 																bFlag = false;
 															}
 														} else {
-															MailAddressCollection tempList = new MailAddressCollection (); 
 															foreach (MailAddress t in msg.Bcc) {
 																if (FindFileInBccFList (t.Address) == false) {
 																	writeEmailAddr (destPath, "Bcc.csv", t);
@@ -1964,7 +1950,6 @@ namespace MsgViewer
 												bPrintFlag = true;
 											}
 
-											MailAddressCollection tempList1 = new MailAddressCollection (); 
 											foreach (MailAddress t1 in msg.To) {
 												if (FindFileInToFList (t1.Address) == false) {
 													writeEmailAddr(destPath, "To.csv", t1);
@@ -1976,7 +1961,6 @@ namespace MsgViewer
 												}
 											}
 
-											MailAddressCollection tempList2 = new MailAddressCollection (); 
 											foreach (MailAddress t2 in msg.CC) {
 												if (FindFileInCcFList (t2.Address) == false) {
 													writeEmailAddr (destPath, "Cc.csv", t2);
@@ -1988,7 +1972,6 @@ namespace MsgViewer
 												}
 											}
 
-											MailAddressCollection tempList3 = new MailAddressCollection (); 
 											foreach (MailAddress t3 in msg.Bcc) {
 												if (FindFileInBccFList (t3.Address) == false) {
 													writeEmailAddr (destPath, "Bcc.csv", t3);
@@ -2263,10 +2246,10 @@ namespace MsgViewer
 				// message is re-saved as EML and measured. For example, 2 in MB is 2097152 bytes,
 				// and a message must be strictly smaller than that to pass.
 				if (Constants.Check6SizeType == 1) {
-					iSizeUserInput = iSizeUserInput * (double)1024;
+					iSizeUserInput = iSizeUserInput * 1024;
 				}
 				if (Constants.Check6SizeType == 2) {
-					iSizeUserInput = iSizeUserInput * (double)1024 * (double)1024;
+					iSizeUserInput = iSizeUserInput * 1024 * 1024;
 				}
 
 				long iSizeUserInputFinal = Convert.ToInt64 (iSizeUserInput);
@@ -2292,12 +2275,11 @@ namespace MsgViewer
 
 				DateTime start = Constants.Check8SDate;
 				DateTime end = Constants.Check8EDate;
-				DateTime mailTime = mailDate;
 
 				// The time of day is dropped. Both the start day and the end day are included.
 				// For example, with the range 1–10 March, mail dated 10 March is kept.
 				DateTime startDate = new DateTime (start.Year, start.Month, start.Day);
-				DateTime mailDate1 = new DateTime (mailTime.Year, mailTime.Month, mailTime.Day);
+				DateTime mailDate1 = new DateTime (mailDate.Year, mailDate.Month, mailDate.Day);
 				if (DateTime.Compare (mailDate1, startDate) >= 0) {
 					DateTime endDate = new DateTime (end.Year, end.Month, end.Day);
 					if (DateTime.Compare (mailDate1, endDate) <= 0) {

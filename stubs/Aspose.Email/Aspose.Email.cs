@@ -45,10 +45,6 @@ namespace Aspose.Email
 			AddRange (list.Mailboxes.Select (m => new MailAddress (m)));
 		}
 
-		public MailAddressCollection ()
-		{
-		}
-
 		public override string ToString () => string.Join (", ", this);
 	}
 
