@@ -20,7 +20,7 @@ namespace MsgViewer
 		private BackgroundWorker displayWorker;
 		private int AddFolderFlag;
 		private bool downFlag;
-		private NSUrl[] nSArrays;
+		private NSUrl[] folderUrls;
 		private int removeFlag;
 		private int curSelectedRow;
 		private string curSelectedRowName;
@@ -34,7 +34,7 @@ namespace MsgViewer
 		private int iTotAttCountGlobal;
 		private Tab22TableDataSource Tab22DataSourceObj;
 		private int iFileCount;
-		private int iFileCountForDispaly;
+		private int iFileCountForDisplay;
 		private double ProgressValue;
 		private int iBKMode;
 
@@ -66,15 +66,15 @@ namespace MsgViewer
 			Constants.iBKModeG = iBKMode;
 
 			try {
-				NSAppearance bb = View.GetEffectiveAppearance();
+				NSAppearance appearance = View.GetEffectiveAppearance();
 				// iBKMode is 1 for light and 2 for dark appearance and is copied to
 				// Constants.iBKModeG, so other code can read it. Any other appearance keeps the
 				// light default.
-				if (bb.Name == "NSAppearanceNameDarkAqua") {
+				if (appearance.Name == "NSAppearanceNameDarkAqua") {
 					iBKMode = 2;
 					Constants.iBKModeG = iBKMode;
 				}
-				if (bb.Name == "NSAppearanceNameAqua") {
+				if (appearance.Name == "NSAppearanceNameAqua") {
 					iBKMode = 1;
 					Constants.iBKModeG = iBKMode;
 				}
@@ -305,7 +305,7 @@ namespace MsgViewer
 		public void AddFiles (NSObject sender)
 		{
 
-			NSUrl[] nSArray;
+			NSUrl[] fileUrls;
 
 			try{
 				NSOpenPanel dlg = NSOpenPanel.OpenPanel;
@@ -332,8 +332,8 @@ namespace MsgViewer
 
 				// 1 is the panel's OK response and 0 is Cancel. Cancel returns without an alert.
 				if (result == 1) {
-					nSArray = dlg.Urls;
-					if (nSArray.Length == 0) {
+					fileUrls = dlg.Urls;
+					if (fileUrls.Length == 0) {
 						Log.WriteErrorLog ("dlg.Urls size is 0 in VC.AF02");
 						new NSAlert() {
 							AlertStyle = NSAlertStyle.Warning,
@@ -343,12 +343,12 @@ namespace MsgViewer
 						}.RunModal();
 						return;
 					}
-					foreach (NSUrl x in nSArray) {
+					foreach (NSUrl x in fileUrls) {
 						string strname = x.Path;
 						// The "already exists" alert appears only for a single selected file. In a
 						// multi-selection, duplicates are skipped silently.
 						if (FindFileInInputList (strname)) {
-							if (nSArray.Length == 1) {
+							if (fileUrls.Length == 1) {
 								new NSAlert() {
 									AlertStyle = NSAlertStyle.Warning,
 									Icon = NSImage.ImageNamed(NSImageName.Caution),
@@ -486,8 +486,8 @@ namespace MsgViewer
 
 					ShowProgressBar ();
 
-					nSArrays = dlg.Urls;
-					if (nSArrays.Length == 0) {
+					folderUrls = dlg.Urls;
+					if (folderUrls.Length == 0) {
 						Log.WriteErrorLog ("dlg.Urls size is 0 in VC.AFOL02");
 						new NSAlert() {
 							AlertStyle = NSAlertStyle.Warning,
@@ -501,7 +501,7 @@ namespace MsgViewer
 					}
 
 					// The folder scan and the subfolder recursion run off the main thread. The
-					// panel's URLs are handed over through the nSArrays field, so they must not
+					// panel's URLs are handed over through the folderUrls field, so they must not
 					// change until the worker has read them.
 					BackgroundWorker bw = new BackgroundWorker ();
 					bw.DoWork += FillDataForTree;
@@ -550,14 +550,14 @@ namespace MsgViewer
 
 		{
 			try {
-			foreach (NSUrl x in nSArrays) {
+			foreach (NSUrl x in folderUrls) {
 
 				string strPath = x.Path;
                 string strRoot = strPath;
 
                 // The "already exists" alert is shown only when a single folder was picked. With
                 // several folders, a duplicate is added again.
-                if (FindFileInInputList (strPath) && nSArrays.Length == 1) {
+                if (FindFileInInputList (strPath) && folderUrls.Length == 1) {
 						BeginInvokeOnMainThread(delegate {
 							AddFolderAlert();
 						});
@@ -610,9 +610,9 @@ namespace MsgViewer
 				HideProgressBar ();
 			});
 			}
-			catch (Exception xx)
+			catch (Exception ex)
 			{
-				string msgE = string.Format("{0} exception caught", xx);
+				string msgE = string.Format("{0} exception caught", ex);
 				Log.WriteErrorLog (" " + msgE + " in VC.FDFT01");
 				AddFolderFlag = 0;
 				BeginInvokeOnMainThread(delegate {
@@ -632,7 +632,7 @@ namespace MsgViewer
 			return eCount;
 		}
 
-		public void AddSubDir(string dir, Node nn, string root)
+		public void AddSubDir(string dir, Node parent, string root)
 		{
 			try{
 				string[] subdirectoryEntries;
@@ -645,20 +645,20 @@ namespace MsgViewer
 					DirectoryInfo diSub = new DirectoryInfo (x);
 					// Each subfolder's root extends its parent's. For example, "Mail" becomes
 					// "Mail/Sub", which is the relative output folder used at 1476.
-					string rootXX = root + "/" + diSub.Name;
+					string subRoot = root + "/" + diSub.Name;
 					int msgCount = getMsgFileCountInDir (x);
-					Node obj = new Node (diSub.Name, x, rootXX, 1, msgCount);
+					Node obj = new Node (diSub.Name, x, subRoot, 1, msgCount);
 					if (obj == null) { 
 						Log.WriteErrorLog (" Memory allocation error in VC.ASD01 for " + x);
 						return;
 					}
 					obj.State = 1;
-					obj.Parent = nn;
+					obj.Parent = parent;
 					// The children are built before the node is attached, so the parent only ever
 					// sees a fully built subtree. Any directory error stops the scan of that level
 					// and is logged.
-					AddSubDir (x, obj, rootXX);
-					nn.leaf.Add (obj);
+					AddSubDir (x, obj, subRoot);
+					parent.leaf.Add (obj);
 				}
 
 			}
@@ -727,15 +727,15 @@ namespace MsgViewer
 		{
 			try {
 
-				string path1 = (string)e.Argument;
+				string path = (string)e.Argument;
 
 				try {
 					BeginInvokeOnMainThread(delegate {
 						ShowProgressBar ();
 					});
 				}
-				catch (Exception xx) {
-					string msgE = string.Format("{0} exception caught", xx);
+				catch (Exception ex) {
+					string msgE = string.Format("{0} exception caught", ex);
 					Log.WriteErrorLog (" " + msgE + " in VC.DFIT01");
 				}
 
@@ -744,11 +744,11 @@ namespace MsgViewer
 
 				// Integer division happens before the conversion to double, so sizes are truncated
 				// to whole KB. For example, 1500 bytes gives 1 and 900 bytes gives 0.
-				double strFileLengthInt = new FileInfo(path1).Length/1024;
+				double strFileLengthInt = new FileInfo(path).Length/1024;
 				MailMessage msg = null;
 				MapiMessage msgMapi = null;
 
-				msg = MailMessage.Load (path1);
+				msg = MailMessage.Load (path);
 				msgMapi = MapiMessage.FromMailMessage (msg, MapiConversionOptions.UnicodeFormat);
 				strHasAtt = "false";
 				if (msgMapi.Attachments.Count > 0) {
@@ -777,11 +777,11 @@ namespace MsgViewer
 				});
 
 			}
-			catch (Exception xx) {
+			catch (Exception ex) {
 				BeginInvokeOnMainThread(delegate {
 					HideProgressBar ();
 				});
-				string msgE = string.Format("{0} exception caught", xx);
+				string msgE = string.Format("{0} exception caught", ex);
 				Log.WriteErrorLog (" " + msgE + " in VC.DFIT02");
 
 				BeginInvokeOnMainThread(delegate {
@@ -828,8 +828,8 @@ namespace MsgViewer
 						ShowProgressBar ();
 					});
 				}
-				catch (Exception xx) {
-					string msgE = string.Format("{0} exception caught", xx);
+				catch (Exception ex) {
+					string msgE = string.Format("{0} exception caught", ex);
 					Log.WriteErrorLog (" " + msgE + " in VC.DFFIT01");
 				}
 
@@ -862,8 +862,8 @@ namespace MsgViewer
 							RefreshTable();
 						});
 					}
-					catch (Exception xx) {
-						string msgE = string.Format("{0} exception caught", xx);
+					catch (Exception ex) {
+						string msgE = string.Format("{0} exception caught", ex);
 						Log.WriteErrorLog (" " + msgE + " in VC.DFFIT03");
 					}
 				}
@@ -878,11 +878,11 @@ namespace MsgViewer
 				});
 
 			}
-			catch (Exception xx) {
+			catch (Exception ex) {
 				BeginInvokeOnMainThread(delegate {
 					HideProgressBar ();
 				});
-				string msgE = string.Format("{0} exception caught", xx);
+				string msgE = string.Format("{0} exception caught", ex);
 				Log.WriteErrorLog (" " + msgE + " in VC.DFFIT02");
 			}
 		}
@@ -1346,11 +1346,11 @@ namespace MsgViewer
 
 			try {
 				DateTime oDate = DateTime.Now;
-				string[] dd = oDate.GetDateTimeFormats (System.Globalization.CultureInfo.InvariantCulture);
+				string[] formats = oDate.GetDateTimeFormats (System.Globalization.CultureInfo.InvariantCulture);
 				// This appends a subfolder named after one entry of the current time's format
 				// list, that of the invariant culture (for example "2026-12-14 10:21 AM"), so the
 				// name does not change with the user's culture.
-				Constants.savingDestPath = Constants.savingDestPath + "/" + dd[15];
+				Constants.savingDestPath = Constants.savingDestPath + "/" + formats[15];
 				Directory.CreateDirectory(Constants.savingDestPath);
 			}
 			catch (Exception e) {
@@ -1475,7 +1475,7 @@ namespace MsgViewer
 				// reused from the previous run.
 				try {
 					iFileCount = 0;
-					iFileCountForDispaly = 0;
+					iFileCountForDisplay = 0;
 					TotExportedCountList.Clear ();
 					ExportedStatusList.Clear ();
 					iExportedMailCount = 0;
@@ -1525,19 +1525,19 @@ namespace MsgViewer
 						// followed by the path. For example, "1/Users/me/Mail" gives type 1
 						// (folder) and the path "/Users/me/Mail".
 						int itemFlagType = int.Parse (item.Substring(0,1));
-						String filePata = item.Remove (0, 1);
+						String filePath = item.Remove (0, 1);
 
 						// A single file takes the whole bar in one step. UpdateProgressBar
 						// multiplies the step by iFileCount, so one file fills the bar to 100.
 						ProgressValue = 100;
 						iTotAttCount = 0;
-						iFileCountForDispaly++;
+						iFileCountForDisplay++;
 
 						try {
 							// Insert at iLoop acts as an append, because one row is added per item
 							// in order.
 							ExportedStatusList.Insert (iLoop, "in progress");
-							ExportedItemName.Insert (iLoop, filePata);
+							ExportedItemName.Insert (iLoop, filePath);
 							TotExportedCountList.Insert (iLoop, 0);
 						}
 						catch (Exception e) {
@@ -1558,7 +1558,7 @@ namespace MsgViewer
 						}
 
 
-						string[] filePaths1;
+						string[] filePaths;
 						string destPath = Constants.savingDestPath;
 
 						if (itemFlagType == 1) {
@@ -1576,7 +1576,7 @@ namespace MsgViewer
 							}
 
 							try {
-								filePaths1 = Directory.GetFiles (filePata, "*.eml");
+								filePaths = Directory.GetFiles (filePath, "*.eml");
 							} catch (Exception e) {
 								string msgE = string.Format ("{0} exception caught", e);
 								Log.WriteErrorLog (" " + msgE + " in VC.Thread04");
@@ -1615,12 +1615,12 @@ namespace MsgViewer
 						} else {
 							// A single file becomes a one-element list, so the same per-file loop
 							// handles both files and folders.
-							filePaths1 = new string[1];
-							filePaths1 [0] = filePata;
+							filePaths = new string[1];
+							filePaths [0] = filePath;
 						}
 
 						iFileCount = 0;
-						foreach (var x in filePaths1) {
+						foreach (var x in filePaths) {
 							try {
 								bool bPrintFlag = false;
 								// The suffix check is case-insensitive and has no dot, so any name
@@ -2212,7 +2212,7 @@ namespace MsgViewer
 				// The table is rebuilt from the parallel lists up to the number of items started.
 				// Rows whose lists are not yet filled are skipped, so a partial insert at 1420
 				// leaves out a row rather than throwing.
-				for (int i = 0; i < iFileCountForDispaly; i++) {
+				for (int i = 0; i < iFileCountForDisplay; i++) {
 					if (ExportedItemName.Count >= i + 1 && TotMailCountList.Count >= i + 1 &&
 						TotExportedCountList.Count >= i + 1 && ExportedStatusList.Count >= i + 1) {
 						Tab22DataSourceObj.Tab22TableList.Add (new Tab22Table (ExportedItemName [i], TotMailCountList [i].ToString (), TotExportedCountList [i].ToString (), ExportedStatusList [i]));
@@ -2223,7 +2223,7 @@ namespace MsgViewer
 				Tab22Table.Delegate = new Tab22TableDelegate (Tab22DataSourceObj);	
 				Tab22Table.ReloadData ();
 				// This keeps the newest item's row in view.
-				Tab22Table.ScrollRowToVisible (iFileCountForDispaly - 1);
+				Tab22Table.ScrollRowToVisible (iFileCountForDisplay - 1);
 			}
 			catch (Exception e) {
 				string msgE = string.Format ("{0} exception caught", e);
@@ -2279,10 +2279,10 @@ namespace MsgViewer
 				// The time of day is dropped. Both the start day and the end day are included.
 				// For example, with the range 1–10 March, mail dated 10 March is kept.
 				DateTime startDate = new DateTime (start.Year, start.Month, start.Day);
-				DateTime mailDate1 = new DateTime (mailDate.Year, mailDate.Month, mailDate.Day);
-				if (DateTime.Compare (mailDate1, startDate) >= 0) {
+				DateTime mailDay = new DateTime (mailDate.Year, mailDate.Month, mailDate.Day);
+				if (DateTime.Compare (mailDay, startDate) >= 0) {
 					DateTime endDate = new DateTime (end.Year, end.Month, end.Day);
-					if (DateTime.Compare (mailDate1, endDate) <= 0) {
+					if (DateTime.Compare (mailDay, endDate) <= 0) {
 						return true;
 					}
 					return false;
@@ -2300,25 +2300,25 @@ namespace MsgViewer
 
 		public void writeEmailAddr(string path, string file, MailAddress data)
 		{
-			string path1 = path + "/" + file;
+			string filePath = path + "/" + file;
 			// The header is written only when the file is created, so it appears once per CSV file
 			// per output folder.
-			if (!File.Exists (path1)) {
-				File.WriteAllText (path1, "Email Address, Display Name, Email String", Encoding.UTF8);
-				File.AppendAllText (path1, "\n");
+			if (!File.Exists (filePath)) {
+				File.WriteAllText (filePath, "Email Address, Display Name, Email String", Encoding.UTF8);
+				File.AppendAllText (filePath, "\n");
 				// Commas in the display name and in the original string become spaces, so each
 				// line keeps exactly three CSV fields. The address itself is not changed.
 				string t1 = data.DisplayName.Replace (",", " ");
 				string t2 = data.OriginalAddressString.Replace (",", " ");
 				string str = data.Address + "," + t1 + "," + t2;
-				File.AppendAllText (path1, str);
-				File.AppendAllText (path1, "\n");
+				File.AppendAllText (filePath, str);
+				File.AppendAllText (filePath, "\n");
 			} else {
 				string t1 = data.DisplayName.Replace (",", " ");
 				string t2 = data.OriginalAddressString.Replace (",", " ");
 				string str = data.Address + "," + t1 + "," + t2;
-				File.AppendAllText (path1, str);
-				File.AppendAllText (path1, "\n");
+				File.AppendAllText (filePath, str);
+				File.AppendAllText (filePath, "\n");
 			}
 		}
 
@@ -2426,12 +2426,12 @@ namespace MsgViewer
 		public void UpdateExtractionCount()
 		{
 			try {
-				// iFileCountForDispaly is one-based and counts items started so far, so
+				// iFileCountForDisplay is one-based and counts items started so far, so
 				// subtracting 1 gives the current item's row in TotMailCountList. It must be
 				// incremented before the first call to this method, or the index is -1.
-				ProgressStatusText.StringValue = iFileCount.ToString () + " / " + TotMailCountList [iFileCountForDispaly - 1].ToString ();
+				ProgressStatusText.StringValue = iFileCount.ToString () + " / " + TotMailCountList [iFileCountForDisplay - 1].ToString ();
 				// The progress bar only moves when the item holds at least one mail.
-				if (TotMailCountList [iFileCountForDispaly - 1] > 0) {
+				if (TotMailCountList [iFileCountForDisplay - 1] > 0) {
 					UpdateProgressBar ();
 				}
 			}
