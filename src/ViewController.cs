@@ -644,7 +644,7 @@ namespace MsgViewer
 				foreach (var x in subdirectoryEntries) {
 					DirectoryInfo diSub = new DirectoryInfo (x);
 					// Each subfolder's root extends its parent's. For example, "Mail" becomes
-					// "Mail/Sub", which is the relative output folder used at 1476.
+					// "Mail/Sub", which is the relative output folder of bkThreadSavingPst.
 					string subRoot = root + "/" + diSub.Name;
 					int msgCount = getMsgFileCountInDir (x);
 					Node obj = new Node (diSub.Name, x, subRoot, 1, msgCount);
@@ -744,7 +744,7 @@ namespace MsgViewer
 
 				// Integer division happens before the conversion to double, so sizes are truncated
 				// to whole KB. For example, 1500 bytes gives 1 and 900 bytes gives 0.
-				double strFileLengthInt = new FileInfo(path).Length/1024;
+				double fileLengthInKB = new FileInfo(path).Length/1024;
 				MailMessage msg = null;
 				MapiMessage msgMapi = null;
 
@@ -760,7 +760,7 @@ namespace MsgViewer
 				// shows "Items: 1". The row is added on the main thread, and only while this is
 				// still the tree item that was clicked last.
 				Table row = new Table(strHasAtt,
-					msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi);
+					msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), fileLengthInKB.ToString(), msgMapi);
 
 				BeginInvokeOnMainThread (delegate {
 					if (sender != displayWorker)
@@ -844,7 +844,7 @@ namespace MsgViewer
 				// clicked last. A message that fails to load is logged and left out.
 				foreach (String file in Directory.EnumerateFiles (path, "*.eml")) {
 					try {
-						double strFileLengthInt = new FileInfo(file).Length/1024;
+						double fileLengthInKB = new FileInfo(file).Length/1024;
 
 						msg = MailMessage.Load (file);
 						msgMapi = MapiMessage.FromMailMessage (msg, MapiConversionOptions.UnicodeFormat);
@@ -854,7 +854,7 @@ namespace MsgViewer
 						}
 
 						Table row = new Table(strHasAtt,
-							msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), strFileLengthInt.ToString(), msgMapi);
+							msg.From.ToString(), msg.To.ToString(), msg.Subject, msg.Date.ToString (), msgMapi.DeliveryTime.ToString (), fileLengthInKB.ToString(), msgMapi);
 
 						BeginInvokeOnMainThread (delegate {
 							if (sender == displayWorker)
@@ -1393,7 +1393,7 @@ namespace MsgViewer
 						} else if (node.State == 2 || node.State == 3) {
 							if (node.fileCount != 0) {
 								// Both branches produce the same result: the type digit followed
-								// by the full path, which is the form parsed at 1412.
+								// by the full path, which is the form bkThreadSavingPst parses.
 								String str = node.itemFlag.ToString ();
 								if (str == "1") {
 									str = str + node.FullName;
@@ -1726,7 +1726,7 @@ namespace MsgViewer
 
 													bPrintFlag = true;
 
-													if (FindFileInFromFList(msg.From.Address) == false) { 
+													if (FindAddressInFromFList(msg.From.Address) == false) { 
 														writeEmailAddr (destPath, "From.csv", msg.From);
 														FromListF.Add (msg.From.Address);
 
@@ -1736,7 +1736,7 @@ namespace MsgViewer
 													}
 
 													foreach (MailAddress t1 in msg.To) {
-														if (FindFileInToFList (t1.Address) == false) {
+														if (FindAddressInToFList (t1.Address) == false) {
 															writeEmailAddr(destPath, "To.csv", t1);
 															ToListF.Add (t1.Address);
 
@@ -1747,7 +1747,7 @@ namespace MsgViewer
 													}
 
 													foreach (MailAddress t2 in msg.CC) {
-														if (FindFileInCcFList (t2.Address) == false) {
+														if (FindAddressInCcFList (t2.Address) == false) {
 															writeEmailAddr (destPath, "Cc.csv", t2);
 															CcListF.Add (t2.Address);
 
@@ -1758,7 +1758,7 @@ namespace MsgViewer
 													}
 
 													foreach (MailAddress t3 in msg.Bcc) {
-														if (FindFileInBccFList (t3.Address) == false) {
+														if (FindAddressInBccFList (t3.Address) == false) {
 															writeEmailAddr (destPath, "Bcc.csv", t3);
 															BccListF.Add (t3.Address);
 
@@ -1776,7 +1776,7 @@ namespace MsgViewer
 																bFlag = false;
 															} else {
 																bFlag = true;
-																if (FindFileInFromFList (msg.From.Address) == false) {
+																if (FindAddressInFromFList (msg.From.Address) == false) {
 																	writeEmailAddr (destPath, "From.csv", msg.From);
 																	FromListF.Add (msg.From.Address);
 
@@ -1786,7 +1786,7 @@ namespace MsgViewer
 																}
 															}
 														} else {
-															if (FindFileInFromFList (msg.From.Address) == false) {
+															if (FindAddressInFromFList (msg.From.Address) == false) {
 																writeEmailAddr (destPath, "From.csv", msg.From);
 																FromListF.Add (msg.From.Address);
 
@@ -1816,7 +1816,7 @@ namespace MsgViewer
 																		// t.ToString(), not t.Address, so entries in ToListF
 																		// differ in form between the filtered and the
 																		// unfiltered paths.
-																		if (FindFileInToFList (teststr) == false) {
+																		if (FindAddressInToFList (teststr) == false) {
 																			writeEmailAddr (destPath, "To.csv", t);
 																			ToListF.Add (teststr);
 
@@ -1836,7 +1836,7 @@ namespace MsgViewer
 															}
 														} else {
 															foreach (MailAddress t in msg.To) {
-																if (FindFileInToFList (t.Address) == false) {
+																if (FindAddressInToFList (t.Address) == false) {
 																	writeEmailAddr(destPath, "To.csv", t);
 																	ToListF.Add (t.Address);
 
@@ -1860,7 +1860,7 @@ namespace MsgViewer
 																	if (teststr.Contains (s, StringComparison.CurrentCultureIgnoreCase)) {
 																		bFlag = true;
 																		ccFlag = 1;
-																		if (FindFileInCcFList (teststr) == false) {
+																		if (FindAddressInCcFList (teststr) == false) {
 																			writeEmailAddr (destPath, "Cc.csv", t);
 																			CcListF.Add (teststr);
 
@@ -1879,7 +1879,7 @@ namespace MsgViewer
 															}
 														} else {
 															foreach (MailAddress t in msg.CC) {
-																if (FindFileInCcFList (t.Address) == false) {
+																if (FindAddressInCcFList (t.Address) == false) {
 																	writeEmailAddr (destPath, "Cc.csv", t);
 																	CcListF.Add (t.Address);
 
@@ -1907,7 +1907,7 @@ namespace MsgViewer
 																	if (teststr.Contains (s, StringComparison.CurrentCultureIgnoreCase)) {
 																		bFlag = true;
 																		bccFlag = 1;
-																		if (FindFileInBccFList (teststr) == false) {
+																		if (FindAddressInBccFList (teststr) == false) {
 																			writeEmailAddr (destPath, "Bcc.csv", t);
 																			BccListF.Add (teststr);
 
@@ -1924,7 +1924,7 @@ namespace MsgViewer
 															}
 														} else {
 															foreach (MailAddress t in msg.Bcc) {
-																if (FindFileInBccFList (t.Address) == false) {
+																if (FindAddressInBccFList (t.Address) == false) {
 																	writeEmailAddr (destPath, "Bcc.csv", t);
 																	BccListF.Add (t.Address);
 
@@ -1941,7 +1941,7 @@ namespace MsgViewer
 										} else {
 											// With FilterRoot off, every message contributes From,
 											// To, Cc and Bcc, subject only to de-duplication.
-											if (FindFileInFromFList (msg.From.Address) == false) {
+											if (FindAddressInFromFList (msg.From.Address) == false) {
 												writeEmailAddr (destPath, "From.csv", msg.From);
 												FromListF.Add (msg.From.Address);
 
@@ -1951,7 +1951,7 @@ namespace MsgViewer
 											}
 
 											foreach (MailAddress t1 in msg.To) {
-												if (FindFileInToFList (t1.Address) == false) {
+												if (FindAddressInToFList (t1.Address) == false) {
 													writeEmailAddr(destPath, "To.csv", t1);
 													ToListF.Add (t1.Address);
 
@@ -1962,7 +1962,7 @@ namespace MsgViewer
 											}
 
 											foreach (MailAddress t2 in msg.CC) {
-												if (FindFileInCcFList (t2.Address) == false) {
+												if (FindAddressInCcFList (t2.Address) == false) {
 													writeEmailAddr (destPath, "Cc.csv", t2);
 													CcListF.Add (t2.Address);
 
@@ -1973,7 +1973,7 @@ namespace MsgViewer
 											}
 
 											foreach (MailAddress t3 in msg.Bcc) {
-												if (FindFileInBccFList (t3.Address) == false) {
+												if (FindAddressInBccFList (t3.Address) == false) {
 													writeEmailAddr (destPath, "Bcc.csv", t3);
 													BccListF.Add (t3.Address);
 
@@ -2210,7 +2210,7 @@ namespace MsgViewer
 			try {
 				Tab22DataSourceObj.Tab22TableList.Clear ();
 				// The table is rebuilt from the parallel lists up to the number of items started.
-				// Rows whose lists are not yet filled are skipped, so a partial insert at 1420
+				// Rows whose lists are not yet filled are skipped, so a partial insert in bkThreadSavingPst
 				// leaves out a row rather than throwing.
 				for (int i = 0; i < iFileCountForDisplay; i++) {
 					if (ExportedItemName.Count >= i + 1 && TotMailCountList.Count >= i + 1 &&
@@ -2240,7 +2240,7 @@ namespace MsgViewer
 			try {
 				MemoryStream memStream = new MemoryStream ();	
 				obj.Save (memStream, SaveOptions.DefaultEml);
-				long iAttSize = memStream.Length;
+				long iMailSize = memStream.Length;
 				double iSizeUserInput = Constants.Check6SizeDouble;
 				// Size type 1 means KB and type 2 means MB. Any other type compares raw bytes. The
 				// message is re-saved as EML and measured. For example, 2 in MB is 2097152 bytes,
@@ -2253,7 +2253,7 @@ namespace MsgViewer
 				}
 
 				long iSizeUserInputFinal = Convert.ToInt64 (iSizeUserInput);
-				if (iAttSize < iSizeUserInputFinal) {
+				if (iMailSize < iSizeUserInputFinal) {
 					return true;
 				}
 			}
@@ -2322,7 +2322,7 @@ namespace MsgViewer
 			}
 		}
 
-		public bool FindFileInFromFList(string strName)
+		public bool FindAddressInFromFList(string strName)
 		{
 			try {
 				bool ret = true; 
@@ -2343,7 +2343,7 @@ namespace MsgViewer
 			}
 		}
 
-		public bool FindFileInToFList(string strName)
+		public bool FindAddressInToFList(string strName)
 		{
 			try {
 				bool ret = true; 
@@ -2362,7 +2362,7 @@ namespace MsgViewer
 			}
 		}
 
-		public bool FindFileInCcFList(string strName)
+		public bool FindAddressInCcFList(string strName)
 		{
 			try {
 				bool ret = true; 
@@ -2381,7 +2381,7 @@ namespace MsgViewer
 			}
 		}
 
-		public bool FindFileInBccFList(string strName)
+		public bool FindAddressInBccFList(string strName)
 		{
 			try {
 				bool ret = true; 
