@@ -292,7 +292,7 @@ namespace AppKit
 		// An outlet of the front controller, else a toolbar item's label or a button's title.
 		static NSObject Find (string name)
 		{
-			NSObject front = (NSObject)Sheet ?? windowController.ContentViewController;
+			NSObject front = Sheet ?? windowController.ContentViewController;
 			PropertyInfo outlet = front.GetType ().GetProperty (name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (outlet != null && outlet.GetCustomAttribute<OutletAttribute> () != null)
 				return (NSObject)outlet.GetValue (front);
